@@ -1,17 +1,10 @@
-// The stand-in's scene loading and UI text (see UnityEngine.cs).
-using System;
-using System.Collections.Generic;
-
+// Part of the plain stand-in for Unity (see UnityEngine.cs).
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // What builds each scene's objects, as its scene file would; the host fills it.
-        public static readonly Dictionary<string, Action> scenes = new();
-        public static string loadedScene { get; internal set; }
-        internal static string pending;
-
-        public static void LoadScene(string sceneName) => pending = sceneName;
+        // Takes effect at the end of the frame.
+        public static void LoadScene(string sceneName) => Engine.pending = sceneName;
     }
 }
 

@@ -1,39 +1,32 @@
-// A plain stand-in for the Unity engine, not the engine itself: only the members that the game's scripts
-// and the example call. It keeps the objects, takes the input that the host feeds it and runs frames.
+// A plain stand-in for the Unity engine: only the members that the scripts and the example call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine;
 
 public enum KeyCode { Escape, Space, G, O, D }
 
-public struct Vector2
+public record struct Vector2(float x, float y)
 {
-    public float x, y;
-    public Vector2(float x, float y) { this.x = x; this.y = y; }
     public static Vector2 zero => new(0, 0);
     public float magnitude => MathF.Sqrt(x * x + y * y);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
 }
 
-public struct Vector3
+public record struct Vector3(float x, float y, float z)
 {
-    public float x, y, z;
-    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new(0, 0, 0);
     public static Vector3 one => new(1, 1, 1);
-    public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 }
 
-// A turn about z alone, the only one this 2D game makes.
-public struct Quaternion
+// A turn about z alone, as in this 2D game.
+public record struct Quaternion(float angle)
 {
-    public float z, w;
-    public Vector3 eulerAngles => new(0, 0, (MathF.Atan2(z, w) * 360 / MathF.PI + 360) % 360);
+    public float z => MathF.Sin(angle * MathF.PI / 360);
+    public Vector3 eulerAngles => new(0, 0, (angle % 360 + 360) % 360);
 }
 
 public static class Mathf
@@ -46,7 +39,6 @@ public static class Mathf
 public static class Time
 {
     public static float deltaTime => 0.02f;
-    public static float time { get; internal set; }
 }
 
 public static class Debug
@@ -62,26 +54,22 @@ public static class Application
 
 public static class Input
 {
-    internal static readonly HashSet<KeyCode> held = new(), heldBefore = new();
+    public static readonly HashSet<KeyCode> held = new();
+    internal static readonly HashSet<KeyCode> heldBefore = new();
     public static readonly Dictionary<string, float> axes = new();
     public static Vector3 mousePosition;
 
-    public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
     public static bool GetKey(KeyCode key) => held.Contains(key);
     public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldBefore.Contains(key);
-    public static bool anyKeyDown => held.Any(key => !heldBefore.Contains(key));
+    public static bool anyKeyDown => held.Except(heldBefore).Any();
     public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
 }
 
-public class Object
-{
-    public static void DontDestroyOnLoad(Object target) => Engine.kept.Add(target);
-}
-
-public class GameObject : Object
+public class GameObject
 {
     public string name, tag = "Untagged";
     public bool activeSelf = true;
+    internal bool kept;
     public readonly Transform transform;
     internal readonly List<Component> components = new();
 
@@ -104,12 +92,11 @@ public class GameObject : Object
     }
 
     public void SendMessage(string methodName, object value = null) => components.OfType<MonoBehaviour>().ToList().ForEach(script => script.Call(methodName, value));
-
     public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
     public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
 }
 
-public class Component : Object
+public class Component
 {
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
@@ -118,13 +105,12 @@ public class Component : Object
 
 public class Transform : Component
 {
-    float angle;
     public Transform parent;
     public Vector3 position;
     public Vector3 localScale = Vector3.one;
-    public Quaternion rotation => new Quaternion { z = MathF.Sin(angle * MathF.PI / 360), w = MathF.Cos(angle * MathF.PI / 360) };
+    public Quaternion rotation;
 
-    public void Rotate(float xAngle, float yAngle, float zAngle) => angle += zAngle;
+    public void Rotate(float xAngle, float yAngle, float zAngle) => rotation = new(rotation.angle + zAngle);
     // A direct child, found even while it is inactive.
     public Transform Find(string name) => Engine.objects.FirstOrDefault(o => o.transform.parent == this && o.name == name)?.transform;
 }
@@ -132,6 +118,7 @@ public class Transform : Component
 public class MonoBehaviour : Component
 {
     internal bool started;
+    public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
 
     // Calls this script's method of that name, private ones too.
@@ -142,11 +129,7 @@ public class MonoBehaviour : Component
     }
 }
 
-public class WaitForSeconds
-{
-    internal readonly float seconds;
-    public WaitForSeconds(float seconds) { this.seconds = seconds; }
-}
+public record WaitForSeconds(float seconds);
 
 public class Rigidbody2D : Component
 {
@@ -154,7 +137,7 @@ public class Rigidbody2D : Component
     public float angularVelocity, drag;
 
     // The default force mode: the force acts for one physics step on a body of mass 1.
-    public void AddForce(Vector2 force) => velocity = new Vector2(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
+    public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
 }
 
 public class Camera : Component
@@ -164,9 +147,8 @@ public class Camera : Component
 
     public Vector3 ScreenToWorldPoint(Vector3 screen)
     {
-        float units = 2 * orthographicSize / pixelHeight;
         Vector3 eye = transform.position;
-        return new Vector3(eye.x + (screen.x - pixelWidth / 2f) * units, eye.y + (screen.y - pixelHeight / 2f) * units, eye.z + screen.z);
+        return new(eye.x + (screen.x - pixelWidth / 2f) * 2 * orthographicSize / pixelHeight, eye.y + (screen.y - pixelHeight / 2f) * 2 * orthographicSize / pixelHeight, eye.z + screen.z);
     }
 }
 
@@ -185,20 +167,25 @@ public class Collider2D : Component
 {
 }
 
-// The host's side of the engine: it starts the game and runs its frames.
+// The host's side: it starts the game, runs its frames and loads scenes.
 public static class Engine
 {
     internal static readonly List<GameObject> objects = new();
-    internal static readonly HashSet<Object> kept = new();
     static readonly List<(MonoBehaviour owner, IEnumerator routine, float wakeAt)> waiting = new();
+    // Each scene's builder, in place of its scene file; the host fills it.
+    public static readonly Dictionary<string, Action> scenes = new();
+    public static string loadedScene { get; private set; }
+    internal static string pending;
+    static float now;
 
     // Forgets every object, key and quit, then loads the first scene.
     public static void Start(string firstScene)
     {
-        kept.Clear();
+        objects.Clear();
         Input.held.Clear();
+        Input.heldBefore.Clear();
         Application.isQuitting = false;
-        SceneManager.LoadScene(firstScene);
+        pending = firstScene;
         LoadPending();
     }
 
@@ -212,15 +199,14 @@ public static class Engine
         Active<MonoBehaviour>().ForEach(script => script.Call("Update"));
         foreach (Rigidbody2D body in Active<Rigidbody2D>())
         {
-            float damping = 1 / (1 + body.drag * Time.deltaTime);
-            body.velocity = new Vector2(body.velocity.x * damping, body.velocity.y * damping);
+            body.velocity = new(body.velocity.x / (1 + body.drag * Time.deltaTime), body.velocity.y / (1 + body.drag * Time.deltaTime));
         }
-        var due = waiting.Where(w => w.wakeAt <= Time.time).ToList();
+        var due = waiting.Where(w => w.wakeAt <= now).ToList();
         waiting.RemoveAll(due.Contains);
         due.ForEach(w => Resume(w.owner, w.routine));
         Input.heldBefore.Clear();
         Input.heldBefore.UnionWith(Input.held);
-        Time.time += Time.deltaTime;
+        now += Time.deltaTime;
         LoadPending();
     }
 
@@ -230,18 +216,18 @@ public static class Engine
     {
         if (routine.MoveNext())
         {
-            waiting.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
+            waiting.Add((owner, routine, now + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
     }
 
     // Destroys every object not kept, with its coroutines, then builds the scene's objects.
     static void LoadPending()
     {
-        if (SceneManager.pending == null) { return; }
-        objects.RemoveAll(o => !kept.Contains(o));
+        if (pending == null) { return; }
+        objects.RemoveAll(o => !o.kept);
         waiting.RemoveAll(w => !objects.Contains(w.owner.gameObject));
-        SceneManager.loadedScene = SceneManager.pending;
-        SceneManager.pending = null;
-        SceneManager.scenes[SceneManager.loadedScene]();
+        loadedScene = pending;
+        pending = null;
+        scenes[loadedScene]();
     }
 }
