@@ -97,13 +97,13 @@ public class Ball : MonoBehaviour
             if (startedPoweringUp && !releasingPower && startedPoweringUp)
             {
                 power += 5f * Time.deltaTime;
-                if (power > maxPower)
-                {
-                    maxPower = power;
-                }
                 if (power > 5f)
                 {
                     power = 5f;
+                }
+                if (power > maxPower)
+                {
+                    maxPower = power;
                 }
             }
 
