@@ -137,7 +137,7 @@ public class Rigidbody2D : Component
     public float angularVelocity, drag;
 
     // The default force mode: the force acts for one physics step on a body of mass 1.
-    public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
+    public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * Time.deltaTime, velocity.y + force.y * Time.deltaTime);
 }
 
 public class Camera : Component
@@ -199,7 +199,8 @@ public static class Engine
         Active<MonoBehaviour>().ForEach(script => script.Call("Update"));
         foreach (Rigidbody2D body in Active<Rigidbody2D>())
         {
-            body.velocity = new(body.velocity.x / (1 + body.drag * Time.deltaTime), body.velocity.y / (1 + body.drag * Time.deltaTime));
+            float damping = 1 + body.drag * Time.deltaTime;
+            body.velocity = new(body.velocity.x / damping, body.velocity.y / damping);
         }
         var due = waiting.Where(w => w.wakeAt <= now).ToList();
         waiting.RemoveAll(due.Contains);
