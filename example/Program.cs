@@ -1,37 +1,37 @@
 // Plays the engine's part: builds each scene's objects, then feeds a player's input for one round.
-using System;
+using static System.Console;
 using UnityEngine;
 using UnityEngine.UI;
 
 Host.Start();
 Host.Hold(1, KeyCode.Space);
-Console.WriteLine("a key on the title: scene " + Engine.loadedScene);
+WriteLine("a key on the title: scene " + Engine.loadedScene);
 Input.mousePosition = new Vector3(600, 450, 0);
 Host.Frames(1);
-Console.WriteLine("mouse moved: shovel at " + GameObject.Find("Shovel").transform.position);
+WriteLine("mouse moved: shovel at " + GameObject.Find("Shovel").transform.position);
 GameObject.Find("Spot 1").SendMessage("OnMouseDown");
-Console.WriteLine("Spot 1 clicked: shovel put away " + (GameObject.Find("Shovel") == null));
+WriteLine("Spot 1 clicked: shovel put away " + (GameObject.Find("Shovel") == null));
 Ball ball = GameObject.Find("Ball").GetComponent<Ball>();
 Input.axes["Turn"] = -1;
 Host.Frames(15);
 Input.axes["Turn"] = 0;
-Console.WriteLine("Turn held: meter at " + ball.powerMeter.transform.rotation.eulerAngles.z + " degrees");
+WriteLine("Turn held: meter at " + ball.powerMeter.transform.rotation.eulerAngles.z + " degrees");
 Shoot(60);
 Host.Frames(300);
-Console.WriteLine("6 s later: ball speed " + ball.rb.velocity.magnitude);
+WriteLine("6 s later: ball speed " + ball.rb.velocity.magnitude);
 Shoot(20);
 ball.gameObject.SendMessage("OnTriggerEnter2D", GameObject.Find("Hole").GetComponent<Collider2D>());
-Console.WriteLine($"ball in the hole: in-hole sound {ball.ballInHole.isPlaying}, speed {ball.rb.velocity.magnitude}");
+WriteLine($"ball in the hole: in-hole sound {ball.ballInHole.isPlaying}, speed {ball.rb.velocity.magnitude}");
 Host.Frames(151);
-Console.WriteLine($"3 s later: scene {Engine.loadedScene}, music on {GameObject.Find("Music") != null}");
+WriteLine($"3 s later: scene {Engine.loadedScene}, music on {GameObject.Find("Music") != null}");
 Host.Hold(1, KeyCode.Space);
-Console.WriteLine("a key on the end screen: quitting " + Application.isQuitting);
+WriteLine("a key on the end screen: quitting " + Application.isQuitting);
 
 void Shoot(int frames)
 {
     Host.Hold(frames, KeyCode.Space);
     Host.Frames(25);
-    Console.WriteLine($"Space held {frames} frames: hit sound {ball.ballHit.isPlaying}, strokes {GameObject.Find("Strokes").GetComponent<Text>().text}, speed {ball.rb.velocity.magnitude}");
+    WriteLine($"Space held {frames} frames: hit sound {ball.ballHit.isPlaying}, strokes {GameObject.Find("Strokes").GetComponent<Text>().text}, speed {ball.rb.velocity.magnitude}");
 }
 
 public static class Host

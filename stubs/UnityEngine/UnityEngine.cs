@@ -11,18 +11,18 @@ public enum KeyCode { Escape, Space, G, O, D }
 
 public record struct Vector2(float x, float y)
 {
-    public static Vector2 zero => new(0, 0);
+    public static Vector2 zero => default;
     public float magnitude => MathF.Sqrt(x * x + y * y);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
 }
 
 public record struct Vector3(float x, float y, float z)
 {
-    public static Vector3 zero => new(0, 0, 0);
+    public static Vector3 zero => default;
     public static Vector3 one => new(1, 1, 1);
 }
 
-// A turn about z alone, as in this 2D game.
+// A turn about z alone, as in 2D.
 public record struct Quaternion(float angle)
 {
     public float z => MathF.Sin(angle * MathF.PI / 360);
@@ -121,7 +121,7 @@ public class MonoBehaviour : Component
     public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
 
-    // Calls this script's method of that name, private ones too.
+    // Calls this script's method by name, private ones too.
     internal void Call(string methodName, object value = null)
     {
         MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -136,7 +136,7 @@ public class Rigidbody2D : Component
     public Vector2 velocity;
     public float angularVelocity, drag;
 
-    // The default force mode: the force acts for one physics step on a body of mass 1.
+    // The default mode: the force acts for one physics step on mass 1.
     public void AddForce(Vector2 force) => velocity = new(velocity.x + force.x * Time.deltaTime, velocity.y + force.y * Time.deltaTime);
 }
 
@@ -172,7 +172,7 @@ public static class Engine
 {
     internal static readonly List<GameObject> objects = new();
     static readonly List<(MonoBehaviour owner, IEnumerator routine, float wakeAt)> waiting = new();
-    // Each scene's builder, in place of its scene file; the host fills it.
+    // Each scene's builder, filled by the host.
     public static readonly Dictionary<string, Action> scenes = new();
     public static string loadedScene { get; private set; }
     internal static string pending;
@@ -221,7 +221,7 @@ public static class Engine
         }
     }
 
-    // Destroys every object not kept, with its coroutines, then builds the scene's objects.
+    // Destroys what is not kept, with its coroutines, then builds the scene.
     static void LoadPending()
     {
         if (pending == null) { return; }
