@@ -8,7 +8,7 @@ public class GameTests
     static Ball Level()
     {
         Host.Start();
-        Host.Hold(2, KeyCode.Space);
+        Host.Hold(2, KeyCode.O);
         return GameObject.Find("Ball").GetComponent<Ball>();
     }
 
