@@ -43,6 +43,7 @@ public class Ball : MonoBehaviour
         {
             ballInHole.Play();
             StartCoroutine(loadNext());
+            ready = false;
             // Stopping the ball keeps it from rolling off while loadNext waits three seconds.
             rb.velocity = Vector3.zero;
         }
@@ -56,11 +57,12 @@ public class Ball : MonoBehaviour
 	        Application.Quit();
 	    }
 
-        // Holding G, O and D together sinks the ball as if it reached the hole.
-        if (Input.GetKey(KeyCode.G) && Input.GetKey(KeyCode.O) && Input.GetKey(KeyCode.D))
+        // Holding G, O and D together sinks the ball once, as if it reached the hole.
+        if (Input.anyKeyDown && Input.GetKey(KeyCode.G) && Input.GetKey(KeyCode.O) && Input.GetKey(KeyCode.D))
         {
             ballInHole.Play();
             StartCoroutine(loadNext());
+            ready = false;
             rb.velocity = Vector3.zero;
         }
 

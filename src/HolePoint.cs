@@ -14,7 +14,7 @@ public class HolePoint : MonoBehaviour
     }
 
     /// <summary>
-    /// Digs the hole only if no other HolePoint has been clicked, so each level gets exactly one
+    /// Digs the hole only if no HolePoint has been clicked, so each level gets exactly one
     /// hole.
     /// </summary>
     void OnMouseDown()
@@ -23,7 +23,7 @@ public class HolePoint : MonoBehaviour
 
         foreach (GameObject spot in list) {
             HolePoint hp = spot.GetComponent<HolePoint>();
-            if (hp == this) { continue; }
+            if (hp == this && !clicked) { continue; }
             if (hp.clicked)
             {
                 return;
