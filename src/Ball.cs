@@ -120,8 +120,8 @@ public class Ball : MonoBehaviour
 	                power = 0;
 	                // Converts the meter's z rotation from degrees to radians, so the shot follows
 	                // the aimed direction.
-	                float Y = Mathf.Sin(0.017453292f * powerMeter.transform.rotation.eulerAngles.z);
-	                float X = Mathf.Cos(0.017453292f * powerMeter.transform.rotation.eulerAngles.z);
+	                float Y = Mathf.Sin(Mathf.Deg2Rad * powerMeter.transform.rotation.eulerAngles.z);
+	                float X = Mathf.Cos(Mathf.Deg2Rad * powerMeter.transform.rotation.eulerAngles.z);
 	                // With maxPower 5 the force magnitude is 2000, split between X and Y by the
 	                // aim angle.
 	                float actualY = Y*maxPower*400;

@@ -31,6 +31,7 @@ public record struct Quaternion(float angle)
 
 public static class Mathf
 {
+    public const float Deg2Rad = MathF.PI / 180;
     public static float Abs(float f) => MathF.Abs(f);
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
