@@ -31,22 +31,22 @@ public class HolePoint : MonoBehaviour
         }
         clicked = true;
 
-        GameObject g = transform.Find("Hole").gameObject;
-        g.SetActive(true);
+        GameObject hole = transform.Find("Hole").gameObject;
+        hole.SetActive(true);
 
         // Hides every dig marker, including this one, once the hole is chosen.
         foreach (GameObject spot in list)
         {
-            SpriteRenderer proto = spot.GetComponent<SpriteRenderer>();
-            proto.enabled = false;
+            SpriteRenderer marker = spot.GetComponent<SpriteRenderer>();
+            marker.enabled = false;
         }
 
         GameObject ball = GameObject.Find("Ball");
-        Ball fishBall = ball.GetComponent<Ball>();
+        Ball ballScript = ball.GetComponent<Ball>();
         // Disabling the shovel and setting ready lets Ball start accepting aim and charge input.
         GameObject.Find("Shovel").SetActive(false);
-        fishBall.enablePowerMeter();
-        fishBall.ready = true;
+        ballScript.enablePowerMeter();
+        ballScript.ready = true;
         GameObject prompt = GameObject.Find("DigPrompt");
         prompt.transform.localScale = Vector3.zero;
         GameObject hud = GameObject.Find("HUD");
