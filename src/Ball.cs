@@ -96,7 +96,7 @@ public class Ball : MonoBehaviour
 
             // Power climbs 5 per second, capped at 5, so a full charge takes one second; maxPower
             // keeps the peak for the shot.
-            if (startedPoweringUp && !releasingPower && startedPoweringUp)
+            if (startedPoweringUp && !releasingPower)
             {
                 power += 5f * Time.deltaTime;
                 if (power > 5f)
